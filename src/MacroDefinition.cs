@@ -1,0 +1,39 @@
+namespace Gartetia
+{
+    public enum DataIndex : int
+    {
+        keyword1,
+        keyword2,
+        keyword3,
+        keyword4,
+        name1,
+        name2,
+        name3,
+        name4,
+        name5,
+        refInputPrice,
+        refOutputPrice,
+        refInputQuantity,
+        refOutputQuantity,
+        refAvoidedEmission,
+        refEmission,
+        refCarbonPrice,
+        inputPrice,
+        outputPrice,
+        inputQuantity,
+        outputQuantity,
+        avoidedEmission,
+        emission,
+        carbonPrice,
+        carbonCoeffWNu,
+        abatement,
+        abatementPrice
+    }
+    internal enum CategoryType
+    {
+        keyword1,
+        keyword2,
+        keyword3,
+        keyword4
+    }
+}
