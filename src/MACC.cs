@@ -195,9 +195,9 @@ namespace Gartetia
         {
             if (this.MaccInfoData == null)
                 this.MaccInfoData = new object[this.DataLen][];
-            this.MaccInfoData[dataindex] = new object[values.Length - 1];
+            this.MaccInfoData[dataindex] = new object[values.Length];
 
-            for (int i = 0; i < values.Length - 1; ++i)
+            for (int i = 0; i < values.Length; ++i)
             {
                 this.MaccInfoData[dataindex][i] = values[i];
             }
@@ -207,9 +207,9 @@ namespace Gartetia
         {
             if (this.MaccInfoData == null)
                 this.MaccInfoData = new object[this.DataLen][];
-            this.MaccInfoData[dataindex] = new object[values.Length - 1];
+            this.MaccInfoData[dataindex] = new object[values.Length];
 
-            for (int i = 0; i < values.Length - 1; ++i)
+            for (int i = 0; i < values.Length; ++i)
             {
                 this.MaccInfoData[dataindex][i] = string.IsNullOrEmpty(values[i]) ? 0.0 : double.Parse(values[i]);
             }
