@@ -17,7 +17,14 @@ namespace Gartetia
     {
         public string Title
         {
-            get;set;
+            get
+            {
+                return (string)GetValue(_titelProperty);
+            }
+            set
+            {
+                SetValue(_titelProperty, value);
+            }
         }
         public int KeywordIndex
         {
@@ -25,11 +32,25 @@ namespace Gartetia
         }
         public RoutedEventHandler Click
         {
-            get;set;
+            get
+            {
+                return (RoutedEventHandler)GetValue(_clickProperty);
+            }
+            set
+            {
+                SetValue(_clickProperty, value);
+            }
         }
         public SelectionChangedEventHandler SelectionChanged
         {
-            get;set;
+            get
+            {
+                return (SelectionChangedEventHandler)GetValue(_selectionChangedProperty);
+            }
+            set
+            {
+                SetValue(_selectionChangedProperty, value);
+            }
         }
         public object SelectedItem
         {
