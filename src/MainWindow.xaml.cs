@@ -101,6 +101,10 @@ namespace Gartetia
             };
         }
 
+        /// <summary>
+        /// Show labels and Show cap scenario. The chart keeps its last data after Clear, so it is
+        /// redrawn only while MaccManager holds units.
+        /// </summary>
         private void menuShow_Click(object sender, RoutedEventArgs e)
         {
             chart.IsLabelVisible = menuShowLabels.IsChecked;
