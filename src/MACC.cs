@@ -550,11 +550,12 @@ namespace Gartetia
             if (ConfigManager.SortingOrder == ConfigManager.SortingOrderEnum.Descending)
                 return b.CarbonPrice.CompareTo(this.CarbonPrice);
 
+            // Ascending: units with negative emission go last, each group by carbon price.
             int number;
-            if (b.Emission < 0)
-                number = int.MinValue + this.CarbonPrice.CompareTo(b.CarbonPrice);
+            if ((b.Emission < 0) != (this.Emission < 0))
+                number = b.Emission < 0 ? -1 : 1;
             else
-                number = int.MaxValue - this.CarbonPrice.CompareTo(b.CarbonPrice);
+                number = this.CarbonPrice.CompareTo(b.CarbonPrice);
 
             return number;
         }

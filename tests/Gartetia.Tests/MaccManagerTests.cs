@@ -74,6 +74,23 @@ namespace Gartetia.Tests
         }
 
         [Fact]
+        public void MaccUnitsSortByCarbonPriceWithNegativeEmissionsLastWhenAscending()
+        {
+            Settings.Load(false);
+            var mgr = new MaccManager();
+            mgr.AddStringIntoMaccInfoTable((int)DataIndex.name1, new[] { "a", "b", "c", "d" });
+            mgr.AddNumericIntoMaccInfoTalbe((int)DataIndex.emission, new[] { "1", "-1", "2", "-2" });
+            mgr.AddNumericIntoMaccInfoTalbe((int)DataIndex.carbonPrice, new[] { "3", "1", "2", "4" });
+            mgr.CreateMaccData();
+            var units = new List<MaccUnit>(mgr.MaccUnitData);
+            units.Sort();
+            Assert.Equal(new[] { "c", "a", "b", "d" }, units.Select(u => u.Name1));
+            ConfigManager.SortingOrder = ConfigManager.SortingOrderEnum.Descending;
+            units.Sort();
+            Assert.Equal(new[] { "d", "a", "c", "b" }, units.Select(u => u.Name1));
+        }
+
+        [Fact]
         public void BarLabelJoinsTheFirstThreeNamesAndSkipsEmptyOnes()
         {
             Settings.Load(false);
