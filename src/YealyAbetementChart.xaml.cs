@@ -123,7 +123,7 @@ namespace Gartetia
                 }
                 else if (_maxY < 0 && _minY < 0)
                 {
-                    return _margin.Top;
+                    return _canvas.ActualHeight - _margin.Top;
                 }
                 else
                 {
@@ -321,6 +321,10 @@ namespace Gartetia
                 if (min > 0)
                 {
                     min = 0;
+                }
+                if (max < 0 && min < 0)
+                {
+                    max = 0;
                 }
 
                 _minY = (_rangeMinY != 0) ? _rangeMinY : min;
