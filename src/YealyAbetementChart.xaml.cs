@@ -456,7 +456,7 @@ namespace Gartetia
             }
 
             var val = y * YScale;
-            var baseActualY = y >= 0 ? BaseActualY + val : BaseActualY - val;
+            var baseActualY = BaseActualY + val;
 
             Line line2 = new Line();
             line2.Style = (Style)this.FindResource("ReferenceLine");
