@@ -966,8 +966,8 @@ namespace Gartetia
         {
             bool zoomIn = e.Delta < 0;
 
-            if (Keyboard.GetKeyStates(Key.LeftCtrl) == KeyStates.Down
-               || Keyboard.GetKeyStates(Key.RightCtrl) == KeyStates.Down)
+            if (Keyboard.IsKeyDown(Key.LeftCtrl)
+               || Keyboard.IsKeyDown(Key.RightCtrl))
             {
                 var pos = e.GetPosition(_canvas);
                 SetScale(pos, zoomIn);
@@ -976,8 +976,8 @@ namespace Gartetia
                     ScaleChanged(this, pos, zoomIn);
                 }
             }
-            else if (Keyboard.GetKeyStates(Key.LeftShift) == KeyStates.Down
-                || Keyboard.GetKeyStates(Key.RightShift) == KeyStates.Down)
+            else if (Keyboard.IsKeyDown(Key.LeftShift)
+                || Keyboard.IsKeyDown(Key.RightShift))
             {
                 SetYScale(zoomIn);
             }
