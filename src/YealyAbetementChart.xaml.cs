@@ -1045,7 +1045,7 @@ namespace Gartetia
         internal void SetYScale(bool zoomIn)
         {
             NoMargin = true;
-            if (zoomIn)
+            if (!zoomIn)
             {
                 _minY *= 1.2;
                 _maxY *= 1.2;
@@ -1127,7 +1127,8 @@ namespace Gartetia
             }
             catch (Exception ex)
             {
-                throw ex;
+                NoMargin = false;
+                MessageBox.Show(ex.Message);
             }
         }
 
