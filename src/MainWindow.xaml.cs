@@ -75,10 +75,8 @@ namespace Gartetia
             data.Sort();
             chart.DrawChart(data, ConfigManager.ChartTitle, ConfigManager.AxisXLable, ConfigManager.AxisYLable);
             // DrawChart makes the labels visible each time.
-            if (!menuShowLabels.IsChecked)
-            {
-                menuShow_Click(null, null);
-            }
+            chart.IsLabelVisible = menuShowLabels.IsChecked;
+            chart.ShowTechLabels();
         }
 
         /// <summary>
