@@ -442,33 +442,33 @@ namespace Gartetia
         /// <param name="row"></param>
         public MaccUnit(object[][] data, int row)
         {
-            if (data[0] != null) Keyword1 = Util.GetString(data[0][row]);
-            if (data[1] != null) Keyword2 = Util.GetString(data[1][row]);
-            if (data[2] != null) Keyword3 = Util.GetString(data[2][row]);
-            if (data[3] != null) Keyword4 = Util.GetString(data[3][row]);
-            if (data[4] != null) Name1 = Util.GetString(data[4][row]);
+            if (data[(int)DataIndex.keyword1] != null) Keyword1 = Util.GetString(data[(int)DataIndex.keyword1][row]);
+            if (data[(int)DataIndex.keyword2] != null) Keyword2 = Util.GetString(data[(int)DataIndex.keyword2][row]);
+            if (data[(int)DataIndex.keyword3] != null) Keyword3 = Util.GetString(data[(int)DataIndex.keyword3][row]);
+            if (data[(int)DataIndex.keyword4] != null) Keyword4 = Util.GetString(data[(int)DataIndex.keyword4][row]);
+            if (data[(int)DataIndex.name1] != null) Name1 = Util.GetString(data[(int)DataIndex.name1][row]);
 
-            if (data[5] != null) Name2 = Util.GetString(data[5][row]);
-            if (data[6] != null) Name3 = Util.GetString(data[6][row]);
-            if (data[7] != null) Name4 = Util.GetString(data[7][row]);
-            if (data[8] != null) Name5 = Util.GetString(data[8][row]);
-            if (data[16] != null) InputPrice = Util.GetDouble(data[16][row]);
-            if (data[18] != null) InputQuantity = Util.GetDouble(data[18][row]);
-            if (data[19] != null) OutputQuantity = Util.GetDouble(data[19][row]);
-            if (data[21] != null) Emission = Util.GetDouble(data[21][row]);
-            if (data[20] != null) AvoidedEmission = Util.GetDouble(data[20][row]);
+            if (data[(int)DataIndex.name2] != null) Name2 = Util.GetString(data[(int)DataIndex.name2][row]);
+            if (data[(int)DataIndex.name3] != null) Name3 = Util.GetString(data[(int)DataIndex.name3][row]);
+            if (data[(int)DataIndex.name4] != null) Name4 = Util.GetString(data[(int)DataIndex.name4][row]);
+            if (data[(int)DataIndex.name5] != null) Name5 = Util.GetString(data[(int)DataIndex.name5][row]);
+            if (data[(int)DataIndex.inputPrice] != null) InputPrice = Util.GetDouble(data[(int)DataIndex.inputPrice][row]);
+            if (data[(int)DataIndex.inputQuantity] != null) InputQuantity = Util.GetDouble(data[(int)DataIndex.inputQuantity][row]);
+            if (data[(int)DataIndex.outputQuantity] != null) OutputQuantity = Util.GetDouble(data[(int)DataIndex.outputQuantity][row]);
+            if (data[(int)DataIndex.emission] != null) Emission = Util.GetDouble(data[(int)DataIndex.emission][row]);
+            if (data[(int)DataIndex.avoidedEmission] != null) AvoidedEmission = Util.GetDouble(data[(int)DataIndex.avoidedEmission][row]);
             
-            if (data[22] != null) CarbonPrice = Util.GetDouble(data[22][row]);
+            if (data[(int)DataIndex.carbonPrice] != null) CarbonPrice = Util.GetDouble(data[(int)DataIndex.carbonPrice][row]);
             
-            if (data[9] != null) RefInputPrice = Util.GetDouble(data[9][row]);
-            if (data[11] != null) RefInputQuantity = Util.GetDouble(data[11][row]);
-            if (data[12] != null) RefOutputQuantity = Util.GetDouble(data[12][row]);
-            if (data[14] != null) RefEmission = Util.GetDouble(data[14][row]);
-            if (data[13] != null) RefAvoidedEmission = Util.GetDouble(data[13][row]);
-            if (data[15] != null) RefCarbonPrice = Util.GetDouble(data[15][row]);
+            if (data[(int)DataIndex.refInputPrice] != null) RefInputPrice = Util.GetDouble(data[(int)DataIndex.refInputPrice][row]);
+            if (data[(int)DataIndex.refInputQuantity] != null) RefInputQuantity = Util.GetDouble(data[(int)DataIndex.refInputQuantity][row]);
+            if (data[(int)DataIndex.refOutputQuantity] != null) RefOutputQuantity = Util.GetDouble(data[(int)DataIndex.refOutputQuantity][row]);
+            if (data[(int)DataIndex.refEmission] != null) RefEmission = Util.GetDouble(data[(int)DataIndex.refEmission][row]);
+            if (data[(int)DataIndex.refAvoidedEmission] != null) RefAvoidedEmission = Util.GetDouble(data[(int)DataIndex.refAvoidedEmission][row]);
+            if (data[(int)DataIndex.refCarbonPrice] != null) RefCarbonPrice = Util.GetDouble(data[(int)DataIndex.refCarbonPrice][row]);
 
-            if (data[24] != null) Abatement = Util.GetDouble(data[24][row]);
-            if (data[25] != null) AbatementPrice = Util.GetDouble(data[25][row]);
+            if (data[(int)DataIndex.abatement] != null) Abatement = Util.GetDouble(data[(int)DataIndex.abatement][row]);
+            if (data[(int)DataIndex.abatementPrice] != null) AbatementPrice = Util.GetDouble(data[(int)DataIndex.abatementPrice][row]);
         }
         #endregion
 
