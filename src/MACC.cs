@@ -236,13 +236,11 @@ namespace Gartetia
         {           
             _maccUnitData.Clear();
             int length = FindMinLength(this.MaccInfoData);
-            var sortArray = new MaccUnit[length];
 
             for (int i = 0; i < length; ++i)
             {
                 var term = new MaccUnit(MaccInfoData, i);
                 _maccUnitData.Add(term);
-                sortArray[i] = term;
             }
             double totalEmission = 0;
             //power sector total emission + direct emission of demand sector

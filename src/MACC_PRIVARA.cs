@@ -82,7 +82,6 @@ namespace Gartetia
         {
             if (obj == null) return 0;
             if (string.IsNullOrEmpty(obj.ToString())) return 0;
-            double.Parse(obj.ToString());
             return double.Parse(obj.ToString());
         }
     }

@@ -64,7 +64,7 @@ namespace Gartetia
         {
             if (!_isDragging) return;
             Point newPos = e.GetPosition(_canvas);
-            Point offsetPos = (Point)(newPos - _lastMousePos);
+            Vector offsetPos = newPos - _lastMousePos;
             _labelTransform.X += offsetPos.X;
             _labelTransform.Y += offsetPos.Y;
             _line.X1 += offsetPos.X;

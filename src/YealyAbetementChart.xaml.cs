@@ -875,7 +875,7 @@ namespace Gartetia
             }
 
             double x = left + Math.Abs(dat.X * XScale / 2);
-            double y = dat.Y < 0 ? BaseActualY : dat.Y * YScale + BaseActualY;
+            double y;
 
             if (dat.Y < 0)
             {
@@ -1218,7 +1218,7 @@ namespace Gartetia
 
             foreach (CheckBoxWithComboBox cc in stackRadioKeyword.Children)
             {
-                var obj = cc._radioButton as CheckBox;
+                var obj = cc._radioButton;
                 if(obj.Content.ToString() == title)
                 {
                     cc._comboBox.Items.Clear();
