@@ -244,14 +244,14 @@ namespace Gartetia
 
             OnDrawChart(data, title, axisXTitle, axisYTitle);
 
-            var isUlPowers = max != 0 || min != 0;
-            var isRefUlPowers = ref_max != 0 || ref_min != 0;
-            if (isUlPowers)
+            var hasCapWidth = max != 0 || min != 0;
+            var hasRefWidth = ref_max != 0 || ref_min != 0;
+            if (hasCapWidth)
             {
                 DisplayVerticalLine(max, string.Format("max: {0:f2}", max));
                 DisplayVerticalLine(min, string.Format("min: {0:f2}", min));
             }
-            if (isRefUlPowers)
+            if (hasRefWidth)
             {
                 DisplayVerticalLine(ref_max, string.Format("max': {0:f2}", ref_max));
                 DisplayVerticalLine(ref_min, string.Format("min': {0:f2}", ref_min));
@@ -720,22 +720,22 @@ namespace Gartetia
                     }
 
                     double rectHeight = dat.Y * YScale;
-                    bool isUP = rectHeight < 0;
-                    if (rectHeight + BaseActualY - _margin.Bottom > AvailableHeight && !isUP)
+                    bool isDown = rectHeight < 0;
+                    if (rectHeight + BaseActualY - _margin.Bottom > AvailableHeight && !isDown)
                     {
                         rectHeight = _canvas.ActualHeight - _margin.Top - BaseActualY;
                     }
-                    else if (-1 * rectHeight > BaseActualY - _margin.Bottom && isUP != false)
+                    else if (-1 * rectHeight > BaseActualY - _margin.Bottom && isDown != false)
                     {
                         rectHeight = BaseActualY - _margin.Bottom;
                     }
-                    else if (isUP)
+                    else if (isDown)
                     {
                         rectHeight = Math.Abs(rectHeight);
                     }
 
-                    double prevLeft = rleft;
-                    double prevRLeft = left;
+                    double prevRLeft = rleft;
+                    double prevLeft = left;
 
                     Rectangle rect = new Rectangle();
                     rect.ToolTip = dat.Tooltip;
@@ -744,7 +744,7 @@ namespace Gartetia
                     rect.Fill = GetCategoryBrush(dat.GetKeyword(SelectedKeywordIndex), dat.IsReference, isMinus);
                     rect.DataContext = dat;
 
-                    if (isUP)
+                    if (isDown)
                     {
                         Canvas.SetBottom(rect, BaseActualY - rectHeight);
                     }
@@ -803,11 +803,11 @@ namespace Gartetia
 
                         if (isMinus)
                         {
-                            AddRectLabel(dat, baseTop, prevLeft - rectWidth);
+                            AddRectLabel(dat, baseTop, prevRLeft - rectWidth);
                         }
                         else
                         {
-                            AddRectLabel(dat, baseTop, prevRLeft);
+                            AddRectLabel(dat, baseTop, prevLeft);
                         }
                     }
 
@@ -834,8 +834,8 @@ namespace Gartetia
         {
             var index = GetKeywordIndex(category);
             var colCode = ColorPalette(index);
-            var opaQue = isReference ? "#1E" : "#b4";
-            Color col = (Color)ColorConverter.ConvertFromString(opaQue + colCode);
+            var opacity = isReference ? "#1E" : "#b4";
+            Color col = (Color)ColorConverter.ConvertFromString(opacity + colCode);
             Brush brush = new SolidColorBrush(col);
 
             if (negative)
@@ -1233,9 +1233,9 @@ namespace Gartetia
             var r = new CheckBoxWithComboBox();
             r.KeywordIndex = keywordIndex;
             r._comboBox.SelectionChanged += comboKeywords_SelectionChanged;
-            foreach (var sss in keywords)
+            foreach (var k in keywords)
             {
-                r._comboBox.Items.Add(sss);
+                r._comboBox.Items.Add(k);
             }
             r._radioButton.Content = title;
             r._radioButton.Checked += radioKeyword_Checked;
